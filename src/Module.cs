@@ -366,9 +366,9 @@ internal partial class Module
 		// is left alone.
 		int allocation = *((int *)((nint)self + 20));
 		if (0 < allocation) {
-			free(*((void **)((nint)self + 16)));
+			free((void *)*((uint *)self + 4));
 		} else if (allocation < 0) {
-			tm(*((void **)((nint)self + 16)));
+			tm((void *)*((uint *)self + 4));
 		}
 	}
 
@@ -638,8 +638,8 @@ internal partial class Module
 		// empty.
 		uint first = *((uint *)self + 1);
 		if (first != 0) {
-			DestroyRange((std.b *)first, *((std.b **)self + 2), (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
-			delete(*((void **)((nint)self + 4)));
+			DestroyRange((std.b *)first, (std.b *)*((uint *)self + 2), (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
+			delete((void *)first);
 		}
 		*((uint *)self + 1) = 0;
 		*((uint *)self + 2) = 0;
@@ -648,13 +648,13 @@ internal partial class Module
 
 	public static unsafe std.av.iterator *VectorBegin(std.av *self, std.av.iterator *result)
 	{
-		*((std.b **)result) = *((std.b **)self + 1);
+		*((std.b **)result) = (std.b *)*((uint *)self + 1);
 		return result;
 	}
 
 	public static unsafe std.av.iterator *VectorEnd(std.av *self, std.av.iterator *result)
 	{
-		*((std.b **)result) = *((std.b **)self + 2);
+		*((std.b **)result) = (std.b *)*((uint *)self + 2);
 		return result;
 	}
 
@@ -742,28 +742,28 @@ internal partial class Module
 
 	public static unsafe uint VectorCapacity(std.av *self)
 	{
-		std.b *first = *((std.b **)self + 1);
+		std.b *first = (std.b *)*((uint *)self + 1);
 		int count;
 		if (first == null) {
 			count = 0;
 		} else {
 			// Elements are 28-byte strings, so the element count is the byte distance divided by
 			// 28; for example 84 bytes between first and end of storage gives a capacity of 3.
-			count = (int)(uint)((int)(*((std.b **)self + 3)) - (int)first) / 28;
+			count = (int)(uint)((int)*((uint *)self + 3) - (int)first) / 28;
 		}
 		return (uint)count;
 	}
 
 	public static unsafe uint VectorSize(std.av *self)
 	{
-		std.b *first = *((std.b **)self + 1);
+		std.b *first = (std.b *)*((uint *)self + 1);
 		int count;
 		if (first == null) {
 			count = 0;
 		} else {
 			// Size uses the last-element pointer at +8 where capacity uses the end-of-storage
 			// pointer at +12; an empty vector with a null first pointer reports 0 in both.
-			count = (int)(uint)((int)(*((std.b **)self + 2)) - (int)first) / 28;
+			count = (int)(uint)((int)*((uint *)self + 2) - (int)first) / 28;
 		}
 		return (uint)count;
 	}
@@ -793,8 +793,8 @@ internal partial class Module
 	{
 		uint first = *((uint *)self + 1);
 		if (first != 0) {
-			DestroyRange((std.b *)first, *((std.b **)self + 2), (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
-			delete(*((void **)((nint)self + 4)));
+			DestroyRange((std.b *)first, (std.b *)*((uint *)self + 2), (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
+			delete((void *)first);
 		}
 		*((uint *)self + 1) = 0;
 		*((uint *)self + 2) = 0;
