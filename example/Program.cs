@@ -4,14 +4,26 @@ using System.Text;
 
 unsafe
 {
+	std.av list;
+	Module.VectorConstruct(&list);
 	foreach (string item in args) {
 		fixed (byte *text = Encoding.UTF8.GetBytes(item + "\0"), a = "a\0"u8, mark = "#\0"u8) {
 			std.b value;
 			Module.StringConstruct(&value, (sbyte *)text);
+			std.av.iterator end;
+			Module.VectorInsert(&list, *Module.VectorEnd(&list, &end), 1, &value);
 			uint found = Module.StringFind(&value, (sbyte *)a, 0);
 			Module.StringReplace(&value, 0, 1, (sbyte *)mark);
 			Console.WriteLine($"\"{item}\": size {Module.StringSize(&value)}, find \"a\" {(found == uint.MaxValue ? "none" : found)}, first replaced \"{new string(Module.StringCStr(&value))}\", non-numeric {Module.IsNonNumeric((sbyte *)text)}");
 			Module.StringTidy(&value);
 		}
 	}
+
+	Console.WriteLine($"vector: size {Module.VectorSize(&list)}, capacity {Module.VectorCapacity(&list)}");
+	std.av.iterator current;
+	Module.VectorBegin(&list, &current);
+	for (uint index = 0; index < Module.VectorSize(&list); index++, Module.IteratorIncrement(&current)) {
+		Console.WriteLine($"  [{index}] \"{new string(Module.StringCStr(Module.IteratorDereference(&current)))}\"");
+	}
+	Module.VectorTidy(&list);
 }
