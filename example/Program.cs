@@ -6,6 +6,8 @@ unsafe
 {
 	std.av list;
 	Module.VectorConstruct(&list);
+	std.locale.facet *facet = null;
+	Module.CtypeGetCategory(&facet);
 	foreach (string item in args) {
 		fixed (byte *text = Encoding.UTF8.GetBytes(item + "\0"), a = "a\0"u8, mark = "#\0"u8) {
 			std.b value;
@@ -16,8 +18,18 @@ unsafe
 			Module.StringReplace(&value, 0, 1, (sbyte *)mark);
 			Console.WriteLine($"\"{item}\": size {Module.StringSize(&value)}, find \"a\" {(found == uint.MaxValue ? "none" : found)}, first replaced \"{new string(Module.StringCStr(&value))}\", non-numeric {Module.IsNonNumeric((sbyte *)text)}");
 			Module.StringTidy(&value);
+
+			byte[] cased = Encoding.UTF8.GetBytes(item);
+			fixed (byte *first = cased) {
+				Module.CtypeToUpper((std.e *)facet, (sbyte *)first, (sbyte *)first + cased.Length);
+				string upper = Encoding.UTF8.GetString(cased);
+				Module.CtypeToLower((std.e *)facet, (sbyte *)first, (sbyte *)first + cased.Length);
+				Console.WriteLine($"  upper \"{upper}\", lower \"{Encoding.UTF8.GetString(cased)}\"");
+			}
 		}
 	}
+	Module.CtypeTidy((std.e *)facet);
+	Module.delete(facet);
 
 	Console.WriteLine($"vector: size {Module.VectorSize(&list)}, capacity {Module.VectorCapacity(&list)}");
 	std.av.iterator current;
