@@ -38,4 +38,16 @@ unsafe
 		Console.WriteLine($"  [{index}] \"{new string(Module.StringCStr(Module.IteratorDereference(&current)))}\"");
 	}
 	Module.VectorTidy(&list);
+
+	fixed (byte *joined = Encoding.UTF8.GetBytes(string.Join(" ", args) + "\0")) {
+		std.b text, result;
+		std.bf stream;
+		Module.StringConstruct(&text, (sbyte *)joined);
+		Module.StringStreamConstruct(&stream, &text, 2);
+		Module.StringTidy(&text);
+		Module.StringStreamStr(&stream, &result);
+		Console.WriteLine($"string stream: \"{new string(Module.StringCStr(&result))}\"");
+		Module.StringTidy(&result);
+		Module.StringStreamVirtualBaseDestroy(&stream);
+	}
 }
