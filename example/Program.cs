@@ -50,4 +50,7 @@ unsafe
 		Module.StringTidy(&result);
 		Module.StringStreamVirtualBaseDestroy(&stream);
 	}
+
+	int status = Module.ReleaseLicense();
+	Console.WriteLine($"licence release: status {status}{(status != 0 ? " (refused)" : "")}");
 }
