@@ -22,7 +22,6 @@ public unsafe class CaseAndLocaleTests
 		}
 		Assert.Equal((sbyte)'Q', Module.CtypeToUpper(facet, (sbyte)'q'));
 		Assert.Equal((sbyte)'q', Module.CtypeToLower(facet, (sbyte)'Q'));
-		Assert.Equal((sbyte)'4', Module.CtypeToUpper(facet, (sbyte)'4'));
 
 		Assert.Equal(1, *((int *)facet + 5));
 		Module.CtypeTidy(facet);

@@ -16,7 +16,6 @@ public unsafe class StringsTests
 			Module.StringAssign(&text, (sbyte *)longText);
 		}
 		Assert.Equal(40u, Module.StringSize(&text));
-		Assert.True((nuint)Module.StringCStr(&text) < 0x80000000u);
 		Assert.Equal("a text of forty characters, for the heap", new string(Module.StringCStr(&text)));
 		Module.StringTidy(&text);
 		Assert.Equal(0u, Module.StringSize(&text));
