@@ -6,7 +6,7 @@ internal partial class Module
 
 	public static long _Fpz;
 
-	public static int jt;
+	public static int ZeroState;
 
 	public static int TerminateLicenseThread;
 
@@ -18,11 +18,11 @@ internal partial class Module
 
 	public static unsafe std.locale.facet *CtypeFacet;
 
-	public static unsafe std.b *px(std.b *self, sbyte *_Ptr, uint _Count)
+	public static unsafe std.b *StringAssign(std.b *self, sbyte *_Ptr, uint _Count)
 	{
 		// Text inside the string is taken by its offset, before any storage changes.
 		if (StringInside(self, _Ptr)) {
-			return px(self, self, (uint)(_Ptr - StringMyPtr(self)), _Count);
+			return StringAssign(self, self, (uint)(_Ptr - StringMyPtr(self)), _Count);
 		}
 		if (*((uint *)self + 6) < _Count) {
 			sbyte *storage = AllocateChars(_Count + 1, null);
@@ -39,14 +39,14 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe std.b *px(std.b *self, std.b *_Right, uint _Roff, uint _Count)
+	public static unsafe std.b *StringAssign(std.b *self, std.b *_Right, uint _Roff, uint _Count)
 	{
 		uint available = StringSize(_Right) - _Roff;
 		if (available < _Count) {
 			_Count = available;
 		}
 		if (self != _Right) {
-			return px(self, StringMyPtr(_Right) + _Roff, _Count);
+			return StringAssign(self, StringMyPtr(_Right) + _Roff, _Count);
 		}
 		CharTraitsMove(StringMyPtr(self), StringMyPtr(self) + _Roff, _Count);
 		*((uint *)self + 5) = _Count;
@@ -54,7 +54,7 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe std.b *ob(std.b *self, uint _Off, uint _N0, sbyte *_Ptr, uint _Count)
+	public static unsafe std.b *StringReplace(std.b *self, uint _Off, uint _N0, sbyte *_Ptr, uint _Count)
 	{
 		uint size = StringSize(self);
 		if (size - _Off < _N0) {
@@ -67,12 +67,12 @@ internal partial class Module
 		CharTraitsMove(storage, text, _Off);
 		CharTraitsMove(storage + _Off, _Ptr, _Count);
 		CharTraitsMove(storage + _Off + _Count, text + _Off + _N0, size - _Off - _N0);
-		px(self, storage, length);
+		StringAssign(self, storage, length);
 		delete(storage);
 		return self;
 	}
 
-	public static unsafe uint oe(std.b *self, sbyte *_Ptr, uint _Off, uint _Count)
+	public static unsafe uint StringFind(std.b *self, sbyte *_Ptr, uint _Off, uint _Count)
 	{
 		uint size = StringSize(self);
 		if (_Count == 0 && _Off <= size) {
@@ -90,7 +90,7 @@ internal partial class Module
 		return uint.MaxValue;
 	}
 
-	public static unsafe void tb(std.b *_First, uint _Count, std.b *_Val, std.cf *_Al, std._Nonscalar_ptr_iterator_tag category)
+	public static unsafe void UninitializedFill(std.b *_First, uint _Count, std.b *_Val, std.cf *_Al, std._Nonscalar_ptr_iterator_tag category)
 	{
 		std.b *next = _First;
 		try {
@@ -105,7 +105,7 @@ internal partial class Module
 		}
 	}
 
-	public static unsafe std.b *tg(std.b *_First, std.b *_Last, std.b *_Dest, std.cf *_Al, std._Nonscalar_ptr_iterator_tag category)
+	public static unsafe std.b *UninitializedCopy(std.b *_First, std.b *_Last, std.b *_Dest, std.cf *_Al, std._Nonscalar_ptr_iterator_tag category)
 	{
 		std.b *next = _Dest;
 		try {
@@ -121,7 +121,7 @@ internal partial class Module
 		return next;
 	}
 
-	public static unsafe void sb(std.av *self)
+	public static unsafe void VectorLengthError(std.av *self)
 	{
 		std.logic_error error = default;
 		std.b *message = (std.b *)((nint)(&error) + 12);
@@ -133,7 +133,7 @@ internal partial class Module
 		throw new SEHException(what);
 	}
 
-	public static unsafe std.e *nb(std.e *self, int table, bool deleteTable, uint refs)
+	public static unsafe std.e *CtypeConstruct(std.e *self, int table, bool deleteTable, uint refs)
 	{
 		*((uint *)self + 1) = refs;
 		*((_Ctypevec *)((nint)self + 8)) = _Getctype();
@@ -145,7 +145,7 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe void mq(int implementation)
+	public static unsafe void LocaleAddReference(int implementation)
 	{
 		std._Lockit lockit;
 		tl(&lockit, 0);
@@ -153,7 +153,7 @@ internal partial class Module
 		tk(&lockit);
 	}
 
-	public static unsafe sbyte sk(std.cc *self, sbyte _Byte)
+	public static unsafe sbyte IosWiden(std.cc *self, sbyte _Byte)
 	{
 		std._Lockit lockit;
 		tl(&lockit, 0);
@@ -196,7 +196,7 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe std.b *qy(std.ce *self, std.b *result)
+	public static unsafe std.b *StringbufStr(std.ce *self, std.b *result)
 	{
 		uint first;
 		uint end;
@@ -212,7 +212,7 @@ internal partial class Module
 		return StringConstruct(result, (sbyte *)first, end - first);
 	}
 
-	public static unsafe void pa(std.bf *self)
+	public static unsafe void StringStreamDestroy(std.bf *self)
 	{
 		// self is the virtual base at +76, so the buffer sits 72 bytes before it.
 		std.ce *buffer = (std.ce *)((nint)self - 72);
@@ -224,7 +224,7 @@ internal partial class Module
 		tt((std._Mutex *)((nint)buffer + 4));
 	}
 
-	public static unsafe void oh(std.cc *self) => tn((std.ios_base *)self);
+	public static unsafe void IosDestroy(std.cc *self) => tn((std.ios_base *)self);
 
 	public static unsafe void VectorInsert(std.av *self, std.av.iterator _Where, uint _Count, std.b *_Val)
 	{
@@ -233,7 +233,7 @@ internal partial class Module
 		}
 		uint size = VectorSize(self);
 		if (VectorMaxSize(self) - size < _Count) {
-			sb(self);
+			VectorLengthError(self);
 		}
 		// A copy of the value, as _Val may be an element that the insertion moves.
 		std.b value;

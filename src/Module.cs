@@ -323,11 +323,11 @@ internal partial class Module
 
 	public static unsafe std.locale *LocaleCopyConstruct(std.locale *self, std.locale *_Right)
 	{
-		// Both locales share one implementation; mq is called on the copied value so the shared
-		// implementation is not released while either locale still refers to it.
+		// Both locales share one implementation; LocaleAddReference is called on the copied value so
+		// the shared implementation is not released while either locale still refers to it.
 		int implementation = *((int *)_Right);
 		*((int *)self) = implementation;
-		mq(implementation);
+		LocaleAddReference(implementation);
 		return self;
 	}
 
@@ -341,7 +341,7 @@ internal partial class Module
 			std.e *created;
 			try {
 				if (facet != null) {
-					created = nb(facet, 0, false, 0u);
+					created = CtypeConstruct(facet, 0, false, 0u);
 				} else {
 					created = null;
 				}
@@ -439,8 +439,8 @@ internal partial class Module
 		// The virtual ios base sits 76 bytes into the string stream object and is torn down there,
 		// not at self.
 		std.bf *iosBase = (std.bf *)((nint)self + 76);
-		pa(iosBase);
-		oh((std.cc *)iosBase);
+		StringStreamDestroy(iosBase);
+		IosDestroy((std.cc *)iosBase);
 	}
 
 	public static unsafe void FreeLicenseThread()
@@ -509,7 +509,7 @@ internal partial class Module
 		*((uint *)self + 6) = 15;
 		*((uint *)self + 5) = 0;
 		*((sbyte *)self + 4) = 0;
-		px(self, _Right, 0, uint.MaxValue);
+		StringAssign(self, _Right, 0, uint.MaxValue);
 		return self;
 	}
 
@@ -519,7 +519,7 @@ internal partial class Module
 		*((uint *)self + 5) = 0;
 		*((sbyte *)self + 4) = 0;
 		uint length = strlen(_Ptr);
-		px(self, _Ptr, length);
+		StringAssign(self, _Ptr, length);
 		return self;
 	}
 
@@ -538,13 +538,13 @@ internal partial class Module
 	public static unsafe std.b *StringOperatorAssign(std.b *self, sbyte *_Ptr)
 	{
 		uint length = strlen(_Ptr);
-		return px(self, _Ptr, length);
+		return StringAssign(self, _Ptr, length);
 	}
 
 	public static unsafe std.b *StringReplace(std.b *self, uint _Off, uint _N0, sbyte *_Ptr)
 	{
 		uint length = strlen(_Ptr);
-		return ob(self, _Off, _N0, _Ptr, length);
+		return StringReplace(self, _Off, _N0, _Ptr, length);
 	}
 
 	public static unsafe sbyte *StringCStr(std.b *self)
@@ -565,7 +565,7 @@ internal partial class Module
 	public static unsafe uint StringFind(std.b *self, sbyte *_Ptr, uint _Off)
 	{
 		uint length = strlen(_Ptr);
-		return oe(self, _Ptr, _Off, length);
+		return StringFind(self, _Ptr, _Off, length);
 	}
 
 	public static unsafe void IosSetState(std.cc *self, int _State, bool _Except)
@@ -599,7 +599,7 @@ internal partial class Module
 	{
 		*((int *)result) = _BADOFF;
 		*((long *)((nint)result + 8)) = _Fpz;
-		*((int *)((nint)result + 16)) = jt;
+		*((int *)((nint)result + 16)) = ZeroState;
 		return result;
 	}
 
@@ -607,7 +607,7 @@ internal partial class Module
 	{
 		*((int *)result) = _BADOFF;
 		*((long *)((nint)result + 8)) = _Fpz;
-		*((int *)((nint)result + 16)) = jt;
+		*((int *)((nint)result + 16)) = ZeroState;
 		return result;
 	}
 
@@ -619,7 +619,7 @@ internal partial class Module
 
 	public static unsafe std.b *StringStreamStr(std.bf *self, std.b *result)
 	{
-		qy((std.ce *)((nint)self + 4), result);
+		StringbufStr((std.ce *)((nint)self + 4), result);
 		return result;
 	}
 
@@ -674,7 +674,7 @@ internal partial class Module
 	public static unsafe std.b *StringAssign(std.b *self, sbyte *_Ptr)
 	{
 		uint length = strlen(_Ptr);
-		return px(self, _Ptr, length);
+		return StringAssign(self, _Ptr, length);
 	}
 
 	public static unsafe bool StringInside(std.b *self, sbyte *_Ptr)
@@ -779,7 +779,7 @@ internal partial class Module
 		// 153391689 is the largest count whose size in bytes, times 28, still fits in 32 bits;
 		// larger requests go to the length-error path before the multiplication can wrap around.
 		if (153391689u < _Capacity) {
-			sb(self);
+			VectorLengthError(self);
 		}
 		uint bytes = _Capacity * 28;
 		int buffer = (int)@new(bytes);
@@ -803,7 +803,7 @@ internal partial class Module
 
 	public static unsafe std.b *VectorUninitializedFill(std.av *self, std.b *_Ptr, uint _Count, std.b *_Val)
 	{
-		tb(_Ptr, _Count, _Val, (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
+		UninitializedFill(_Ptr, _Count, _Val, (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
 		// Returns the position just past the filled range: _Count strings of 28 bytes each, so
 		// filling 2 elements moves the pointer forward by 56 bytes.
 		return (std.b *)((int)(_Count * 28) + (nint)_Ptr);
@@ -836,7 +836,7 @@ internal partial class Module
 		*((uint *)self + 6) = 15;
 		*((uint *)self + 5) = 0;
 		*((sbyte *)self + 4) = 0;
-		px(self, _Ptr, _Count);
+		StringAssign(self, _Ptr, _Count);
 		return self;
 	}
 
@@ -849,7 +849,7 @@ internal partial class Module
 		ud((std.ios_base *)self);
 		*((std.cd **)self + 10) = _Strbuf;
 		*((std.h **)self + 11) = null;
-		*((sbyte *)self + 48) = sk(self, 32);
+		*((sbyte *)self + 48) = IosWiden(self, 32);
 		std.cd *buffer = *((std.cd **)self + 10);
 		if (buffer == null) {
 			// A stream built without a buffer starts with the bad bit set and raises no exception
@@ -915,17 +915,17 @@ internal partial class Module
 
 	public static unsafe sbyte *AllocateChars(uint _Count, sbyte *typeHint) => (sbyte *)@new(_Count);
 
-	public static unsafe void UninitializedFill(std.b *_First, uint _Count, std.b *_Val, std.cf *_Al) => tb(_First, _Count, _Val, _Al, default(std._Nonscalar_ptr_iterator_tag));
+	public static unsafe void UninitializedFill(std.b *_First, uint _Count, std.b *_Val, std.cf *_Al) => UninitializedFill(_First, _Count, _Val, _Al, default(std._Nonscalar_ptr_iterator_tag));
 
 	public static unsafe void DestroyRange(std.b *_First, std.b *_Last, std.cf *_Al) => DestroyRange(_First, _Last, _Al, default(std._Nonscalar_ptr_iterator_tag));
 
-	public static unsafe std.b *VectorUninitializedCopy(std.av *self, std.b *_First, std.b *_Last, std.b *_Ptr) => tg(_First, _Last, _Ptr, (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
+	public static unsafe std.b *VectorUninitializedCopy(std.av *self, std.b *_First, std.b *_Last, std.b *_Ptr) => UninitializedCopy(_First, _Last, _Ptr, (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
 
 	public static unsafe void FillRange(std.b *_First, std.b *_Last, std.b *_Val)
 	{
 		if (_First != _Last) {
 			do {
-				px(_First, _Val, 0, uint.MaxValue);
+				StringAssign(_First, _Val, 0, uint.MaxValue);
 				_First = (std.b *)((int)_First + 28);
 			} while (_First != _Last);
 		}
@@ -935,11 +935,11 @@ internal partial class Module
 
 	public static unsafe std.b *AllocateStrings(uint _Count, std.b *typeHint) => (std.b *)@new(_Count * 28);
 
-	public static unsafe std.b *StringOperatorAssign(std.b *self, std.b *_Right) => px(self, _Right, 0, uint.MaxValue);
+	public static unsafe std.b *StringOperatorAssign(std.b *self, std.b *_Right) => StringAssign(self, _Right, 0, uint.MaxValue);
 
 	public static unsafe sbyte IosFill(std.cc *self) => *((sbyte *)self + 48);
 
-	public static unsafe std.b *StringAssign(std.b *self, std.b *_Right) => px(self, _Right, 0, uint.MaxValue);
+	public static unsafe std.b *StringAssign(std.b *self, std.b *_Right) => StringAssign(self, _Right, 0, uint.MaxValue);
 
 	public static unsafe std._Nonscalar_ptr_iterator_tag PointerCategory(std.b **first, std.b **last) => default(std._Nonscalar_ptr_iterator_tag);
 
@@ -958,7 +958,7 @@ internal partial class Module
 		}
 	}
 
-	public static unsafe std.b *UninitializedCopy(std.b *_First, std.b *_Last, std.b *_Dest, std.cf *_Al) => tg(_First, _Last, _Dest, _Al, default(std._Nonscalar_ptr_iterator_tag));
+	public static unsafe std.b *UninitializedCopy(std.b *_First, std.b *_Last, std.b *_Dest, std.cf *_Al) => UninitializedCopy(_First, _Last, _Dest, _Al, default(std._Nonscalar_ptr_iterator_tag));
 
 	public static unsafe std.b *CopyBackward(std.b *_First, std.b *_Last, std.b *_Dest, std._Nonscalar_ptr_iterator_tag category)
 	{
@@ -969,7 +969,7 @@ internal partial class Module
 				// value is the new start of the destination.
 				_Last = (std.b *)((int)_Last - 28);
 				_Dest = (std.b *)((int)_Dest - 28);
-				px(_Dest, _Last, 0, uint.MaxValue);
+				StringAssign(_Dest, _Last, 0, uint.MaxValue);
 			} while (_Last != _First);
 		}
 		return _Dest;
@@ -1000,7 +1000,7 @@ internal partial class Module
 				*((uint *)_Ptr + 6) = 15;
 				*((uint *)_Ptr + 5) = 0;
 				*((sbyte *)_Ptr + 4) = 0;
-				px(_Ptr, _Val, 0, uint.MaxValue);
+				StringAssign(_Ptr, _Val, 0, uint.MaxValue);
 			}
 			constructed = true;
 		}

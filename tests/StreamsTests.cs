@@ -43,7 +43,7 @@ public unsafe class StreamsTests
 		Assert.Equal(5, Module.IosRdState((std.ios_base *)&ios));
 		Assert.Equal(0, Module.IosWidth((std.ios_base *)&ios, 8));
 		Assert.Equal(8, Module.IosWidth((std.ios_base *)&ios, 0));
-		Module.oh(&ios);
+		Module.IosDestroy(&ios);
 
 		Assert.Equal(2, Module.StringbufGetState(null, 1));
 		Assert.Equal(4, Module.StringbufGetState(null, 2));
