@@ -18,7 +18,7 @@ internal partial class Module
 
 	public static unsafe std.locale.facet *CtypeFacet;
 
-	public static unsafe std.b *StringAssign(std.b *self, sbyte *_Ptr, uint _Count)
+	public static unsafe std.basic_string *StringAssign(std.basic_string *self, sbyte *_Ptr, uint _Count)
 	{
 		// Text inside the string is taken by its offset, before any storage changes.
 		if (StringInside(self, _Ptr)) {
@@ -39,7 +39,7 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe std.b *StringAssign(std.b *self, std.b *_Right, uint _Roff, uint _Count)
+	public static unsafe std.basic_string *StringAssign(std.basic_string *self, std.basic_string *_Right, uint _Roff, uint _Count)
 	{
 		uint available = StringSize(_Right) - _Roff;
 		if (available < _Count) {
@@ -54,7 +54,7 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe std.b *StringReplace(std.b *self, uint _Off, uint _N0, sbyte *_Ptr, uint _Count)
+	public static unsafe std.basic_string *StringReplace(std.basic_string *self, uint _Off, uint _N0, sbyte *_Ptr, uint _Count)
 	{
 		uint size = StringSize(self);
 		if (size - _Off < _N0) {
@@ -72,7 +72,7 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe uint StringFind(std.b *self, sbyte *_Ptr, uint _Off, uint _Count)
+	public static unsafe uint StringFind(std.basic_string *self, sbyte *_Ptr, uint _Off, uint _Count)
 	{
 		uint size = StringSize(self);
 		if (_Count == 0 && _Off <= size) {
@@ -90,13 +90,13 @@ internal partial class Module
 		return uint.MaxValue;
 	}
 
-	public static unsafe void UninitializedFill(std.b *_First, uint _Count, std.b *_Val, std.cf *_Al, std._Nonscalar_ptr_iterator_tag category)
+	public static unsafe void UninitializedFill(std.basic_string *_First, uint _Count, std.basic_string *_Val, std.allocator<std.basic_string> *_Al, std._Nonscalar_ptr_iterator_tag category)
 	{
-		std.b *next = _First;
+		std.basic_string *next = _First;
 		try {
 			for (; _Count != 0; _Count--) {
 				ConstructString(next, _Val);
-				next = (std.b *)((int)next + 28);
+				next = (std.basic_string *)((int)next + 28);
 			}
 		}
 		catch {
@@ -105,13 +105,13 @@ internal partial class Module
 		}
 	}
 
-	public static unsafe std.b *UninitializedCopy(std.b *_First, std.b *_Last, std.b *_Dest, std.cf *_Al, std._Nonscalar_ptr_iterator_tag category)
+	public static unsafe std.basic_string *UninitializedCopy(std.basic_string *_First, std.basic_string *_Last, std.basic_string *_Dest, std.allocator<std.basic_string> *_Al, std._Nonscalar_ptr_iterator_tag category)
 	{
-		std.b *next = _Dest;
+		std.basic_string *next = _Dest;
 		try {
-			for (; _First != _Last; _First = (std.b *)((int)_First + 28)) {
+			for (; _First != _Last; _First = (std.basic_string *)((int)_First + 28)) {
 				ConstructString(next, _First);
-				next = (std.b *)((int)next + 28);
+				next = (std.basic_string *)((int)next + 28);
 			}
 		}
 		catch {
@@ -121,10 +121,10 @@ internal partial class Module
 		return next;
 	}
 
-	public static unsafe void VectorLengthError(std.av *self)
+	public static unsafe void VectorLengthError(std.vector *self)
 	{
 		std.logic_error error = default;
-		std.b *message = (std.b *)((nint)(&error) + 12);
+		std.basic_string *message = (std.basic_string *)((nint)(&error) + 12);
 		fixed (byte *text = "vector<T> too long"u8) {
 			StringConstruct(message, (sbyte *)text, 18u);
 		}
@@ -133,7 +133,7 @@ internal partial class Module
 		throw new SEHException(what);
 	}
 
-	public static unsafe std.e *CtypeConstruct(std.e *self, int table, bool deleteTable, uint refs)
+	public static unsafe std.ctype *CtypeConstruct(std.ctype *self, int table, bool deleteTable, uint refs)
 	{
 		*((uint *)self + 1) = refs;
 		*((_Ctypevec *)((nint)self + 8)) = _Getctype();
@@ -153,7 +153,7 @@ internal partial class Module
 		tk(&lockit);
 	}
 
-	public static unsafe sbyte IosWiden(std.cc *self, sbyte _Byte)
+	public static unsafe sbyte IosWiden(std.basic_ios *self, sbyte _Byte)
 	{
 		std._Lockit lockit;
 		tl(&lockit, 0);
@@ -161,14 +161,14 @@ internal partial class Module
 			CtypeGetCategory(facet);
 		}
 		tk(&lockit);
-		return CtypeWiden((std.e *)CtypeFacet, _Byte);
+		return CtypeWiden((std.ctype *)CtypeFacet, _Byte);
 	}
 
 	// The string buffer keeps, in 4-byte slots, its mutex at +4, the read area (first, next, end) at
 	// +8/+12/+16, the write area at +20/+24/+28, its state at +32 and the storage it owns at +36.
-	public static unsafe std.bf *StringStreamConstruct(std.bf *self, std.b *_Str, int _Mode)
+	public static unsafe std.basic_ostringstream *StringStreamConstruct(std.basic_ostringstream *self, std.basic_string *_Str, int _Mode)
 	{
-		std.ce *buffer = (std.ce *)((nint)self + 4);
+		std.basic_stringbuf *buffer = (std.basic_stringbuf *)((nint)self + 4);
 		tv((std._Mutex *)((nint)buffer + 4));
 		int state = StringbufGetState(buffer, _Mode);
 		uint count = StringSize(_Str);
@@ -192,11 +192,11 @@ internal partial class Module
 		}
 		*((int *)buffer + 8) = state;
 		*((uint *)buffer + 9) = storage;
-		IosInit((std.cc *)((nint)self + 76), (std.cd *)buffer, false);
+		IosInit((std.basic_ios *)((nint)self + 76), (std.basic_streambuf *)buffer, false);
 		return self;
 	}
 
-	public static unsafe std.b *StringbufStr(std.ce *self, std.b *result)
+	public static unsafe std.basic_string *StringbufStr(std.basic_stringbuf *self, std.basic_string *result)
 	{
 		uint first;
 		uint end;
@@ -212,10 +212,10 @@ internal partial class Module
 		return StringConstruct(result, (sbyte *)first, end - first);
 	}
 
-	public static unsafe void StringStreamDestroy(std.bf *self)
+	public static unsafe void StringStreamDestroy(std.basic_ostringstream *self)
 	{
 		// self is the virtual base at +76, so the buffer sits 72 bytes before it.
-		std.ce *buffer = (std.ce *)((nint)self - 72);
+		std.basic_stringbuf *buffer = (std.basic_stringbuf *)((nint)self - 72);
 		uint storage = *((uint *)buffer + 9);
 		if (storage != 0) {
 			delete((void *)storage);
@@ -224,9 +224,9 @@ internal partial class Module
 		tt((std._Mutex *)((nint)buffer + 4));
 	}
 
-	public static unsafe void IosDestroy(std.cc *self) => tn((std.ios_base *)self);
+	public static unsafe void IosDestroy(std.basic_ios *self) => tn((std.ios_base *)self);
 
-	public static unsafe void VectorInsert(std.av *self, std.av.iterator _Where, uint _Count, std.b *_Val)
+	public static unsafe void VectorInsert(std.vector *self, std.vector.iterator _Where, uint _Count, std.basic_string *_Val)
 	{
 		if (_Count == 0) {
 			return;
@@ -236,21 +236,21 @@ internal partial class Module
 			VectorLengthError(self);
 		}
 		// A copy of the value, as _Val may be an element that the insertion moves.
-		std.b value;
+		std.basic_string value;
 		StringConstruct(&value, _Val);
-		std.b *first = (std.b *)*((uint *)self + 1);
-		std.b *last = (std.b *)*((uint *)self + 2);
-		std.b *where = *((std.b **)&_Where);
+		std.basic_string *first = (std.basic_string *)*((uint *)self + 1);
+		std.basic_string *last = (std.basic_string *)*((uint *)self + 2);
+		std.basic_string *where = *((std.basic_string **)&_Where);
 		uint capacity = VectorCapacity(self);
 		if (capacity < size + _Count) {
 			uint grown = capacity + (_Count < capacity ? capacity : _Count);
-			std.b *storage = StringAllocatorAllocate((std.cf *)self, grown);
-			std.b *end = VectorUninitializedCopy(self, first, where, storage);
+			std.basic_string *storage = StringAllocatorAllocate((std.allocator<std.basic_string> *)self, grown);
+			std.basic_string *end = VectorUninitializedCopy(self, first, where, storage);
 			end = VectorUninitializedFill(self, end, _Count, &value);
 			VectorUninitializedCopy(self, where, last, end);
 			if (first != null) {
-				DestroyRange(first, last, (std.cf *)self);
-				StringAllocatorDeallocate((std.cf *)self, first, capacity);
+				DestroyRange(first, last, (std.allocator<std.basic_string> *)self);
+				StringAllocatorDeallocate((std.allocator<std.basic_string> *)self, first, capacity);
 			}
 			*((int *)self + 1) = (int)storage;
 			*((int *)self + 2) = (int)(storage + size + _Count);

@@ -336,9 +336,9 @@ internal partial class Module
 		// The facet is created only when the slot exists and is still empty; an existing facet is
 		// kept. The value 2 is returned either way as the category.
 		if ((_Ppf != null) && (*((std.locale.facet **)_Ppf) == null)) {
-			std.e *facet = (std.e *)@new(24u);
+			std.ctype *facet = (std.ctype *)@new(24u);
 			bool constructed = false;
-			std.e *created;
+			std.ctype *created;
 			try {
 				if (facet != null) {
 					created = CtypeConstruct(facet, 0, false, 0u);
@@ -359,7 +359,7 @@ internal partial class Module
 		return 2;
 	}
 
-	public static unsafe void CtypeTidy(std.e *self)
+	public static unsafe void CtypeTidy(std.ctype *self)
 	{
 		// The table at +16 is freed by the field at +20: a positive value frees it with free, a
 		// negative one with the other release routine, and zero means the table is not owned and
@@ -372,14 +372,14 @@ internal partial class Module
 		}
 	}
 
-	public static unsafe sbyte CtypeToLower(std.e *self, sbyte _Ch) => (sbyte)_Tolower((byte)_Ch, (_Ctypevec *)((nint)self + 8));
+	public static unsafe sbyte CtypeToLower(std.ctype *self, sbyte _Ch) => (sbyte)_Tolower((byte)_Ch, (_Ctypevec *)((nint)self + 8));
 
-	public static unsafe sbyte *CtypeToLower(std.e *self, sbyte *_First, sbyte *_Last)
+	public static unsafe sbyte *CtypeToLower(std.ctype *self, sbyte *_First, sbyte *_Last)
 	{
 		// Converts the characters in place over the half-open range and returns _Last; an empty
 		// range is left untouched.
 		if (_First != _Last) {
-			std.e *ctypeVec = (std.e *)((nint)self + 8);
+			std.ctype *ctypeVec = (std.ctype *)((nint)self + 8);
 			do {
 				*((sbyte *)_First) = (sbyte)_Tolower((byte)(*((sbyte *)_First)), (_Ctypevec *)ctypeVec);
 				_First = _First + 1;
@@ -388,12 +388,12 @@ internal partial class Module
 		return _First;
 	}
 
-	public static unsafe sbyte CtypeToUpper(std.e *self, sbyte _Ch) => (sbyte)_Toupper((byte)_Ch, (_Ctypevec *)((nint)self + 8));
+	public static unsafe sbyte CtypeToUpper(std.ctype *self, sbyte _Ch) => (sbyte)_Toupper((byte)_Ch, (_Ctypevec *)((nint)self + 8));
 
-	public static unsafe sbyte *CtypeToUpper(std.e *self, sbyte *_First, sbyte *_Last)
+	public static unsafe sbyte *CtypeToUpper(std.ctype *self, sbyte *_First, sbyte *_Last)
 	{
 		if (_First != _Last) {
-			std.e *ctypeVec = (std.e *)((nint)self + 8);
+			std.ctype *ctypeVec = (std.ctype *)((nint)self + 8);
 			do {
 				*((sbyte *)_First) = (sbyte)_Toupper((byte)(*((sbyte *)_First)), (_Ctypevec *)ctypeVec);
 				_First = _First + 1;
@@ -402,9 +402,9 @@ internal partial class Module
 		return _First;
 	}
 
-	public static unsafe sbyte CtypeWiden(std.e *self, sbyte _Byte) => _Byte;
+	public static unsafe sbyte CtypeWiden(std.ctype *self, sbyte _Byte) => _Byte;
 
-	public static unsafe sbyte CtypeNarrow(std.e *self, sbyte _Ch, sbyte defaultChar) => _Ch;
+	public static unsafe sbyte CtypeNarrow(std.ctype *self, sbyte _Ch, sbyte defaultChar) => _Ch;
 
 	public static unsafe int IosRdState(std.ios_base *self) => *((int *)self + 2);
 
@@ -434,13 +434,13 @@ internal partial class Module
 		return previous;
 	}
 
-	public static unsafe void StringStreamVirtualBaseDestroy(std.bf *self)
+	public static unsafe void StringStreamVirtualBaseDestroy(std.basic_ostringstream *self)
 	{
 		// The virtual ios base sits 76 bytes into the string stream object and is torn down there,
 		// not at self.
-		std.bf *iosBase = (std.bf *)((nint)self + 76);
+		std.basic_ostringstream *iosBase = (std.basic_ostringstream *)((nint)self + 76);
 		StringStreamDestroy(iosBase);
-		IosDestroy((std.cc *)iosBase);
+		IosDestroy((std.basic_ios *)iosBase);
 	}
 
 	public static unsafe void FreeLicenseThread()
@@ -496,7 +496,7 @@ internal partial class Module
 		return 1;
 	}
 
-	public static unsafe std.b *StringConstruct(std.b *self)
+	public static unsafe std.basic_string *StringConstruct(std.basic_string *self)
 	{
 		*((uint *)self + 6) = 15;
 		*((uint *)self + 5) = 0;
@@ -504,7 +504,7 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe std.b *StringConstruct(std.b *self, std.b *_Right)
+	public static unsafe std.basic_string *StringConstruct(std.basic_string *self, std.basic_string *_Right)
 	{
 		*((uint *)self + 6) = 15;
 		*((uint *)self + 5) = 0;
@@ -513,7 +513,7 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe std.b *StringConstruct(std.b *self, sbyte *_Ptr)
+	public static unsafe std.basic_string *StringConstruct(std.basic_string *self, sbyte *_Ptr)
 	{
 		*((uint *)self + 6) = 15;
 		*((uint *)self + 5) = 0;
@@ -523,7 +523,7 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe void StringTidy(std.b *self)
+	public static unsafe void StringTidy(std.basic_string *self)
 	{
 		// Only a heap buffer, signalled by capacity 16 or more, is freed; the string is then reset
 		// to the empty inline state, capacity 15 and size 0, so a second tidy frees nothing.
@@ -535,19 +535,19 @@ internal partial class Module
 		*((sbyte *)self + 4) = 0;
 	}
 
-	public static unsafe std.b *StringOperatorAssign(std.b *self, sbyte *_Ptr)
+	public static unsafe std.basic_string *StringOperatorAssign(std.basic_string *self, sbyte *_Ptr)
 	{
 		uint length = strlen(_Ptr);
 		return StringAssign(self, _Ptr, length);
 	}
 
-	public static unsafe std.b *StringReplace(std.b *self, uint _Off, uint _N0, sbyte *_Ptr)
+	public static unsafe std.basic_string *StringReplace(std.basic_string *self, uint _Off, uint _N0, sbyte *_Ptr)
 	{
 		uint length = strlen(_Ptr);
 		return StringReplace(self, _Off, _N0, _Ptr, length);
 	}
 
-	public static unsafe sbyte *StringCStr(std.b *self)
+	public static unsafe sbyte *StringCStr(std.basic_string *self)
 	{
 		nint buffer;
 		// Same small-buffer rule as every string here: capacity below 16 keeps up to 15 characters
@@ -560,15 +560,15 @@ internal partial class Module
 		return (sbyte *)buffer;
 	}
 
-	public static unsafe uint StringSize(std.b *self) => *((uint *)self + 5);
+	public static unsafe uint StringSize(std.basic_string *self) => *((uint *)self + 5);
 
-	public static unsafe uint StringFind(std.b *self, sbyte *_Ptr, uint _Off)
+	public static unsafe uint StringFind(std.basic_string *self, sbyte *_Ptr, uint _Off)
 	{
 		uint length = strlen(_Ptr);
 		return StringFind(self, _Ptr, _Off, length);
 	}
 
-	public static unsafe void IosSetState(std.cc *self, int _State, bool _Except)
+	public static unsafe void IosSetState(std.basic_ios *self, int _State, bool _Except)
 	{
 		int newState;
 		// A zero state changes nothing and never reaches the exception check.
@@ -576,7 +576,7 @@ internal partial class Module
 			int combined = *((int *)self + 2) | _State;
 			// With no stream buffer attached the bad bit (4) is always added, so a stream without
 			// a buffer can never return to a good state.
-			if (*((std.cd **)self + 10) == null) {
+			if (*((std.basic_streambuf **)self + 10) == null) {
 				newState = combined | 4;
 			} else {
 				newState = combined;
@@ -585,17 +585,17 @@ internal partial class Module
 		}
 	}
 
-	public static unsafe std.cd *IosRdbuf(std.cc *self) => *((std.cd **)self + 10);
+	public static unsafe std.basic_streambuf *IosRdbuf(std.basic_ios *self) => *((std.basic_streambuf **)self + 10);
 
-	public static unsafe int StreambufOverflow(std.cd *self, int ch) => -1;
+	public static unsafe int StreambufOverflow(std.basic_streambuf *self, int ch) => -1;
 
-	public static unsafe int StreambufPbackfail(std.cd *self, int ch) => -1;
+	public static unsafe int StreambufPbackfail(std.basic_streambuf *self, int ch) => -1;
 
-	public static unsafe int StreambufShowmanyc(std.cd *self) => 0;
+	public static unsafe int StreambufShowmanyc(std.basic_streambuf *self) => 0;
 
-	public static unsafe int StreambufUnderflow(std.cd *self) => -1;
+	public static unsafe int StreambufUnderflow(std.basic_streambuf *self) => -1;
 
-	public static unsafe std.cb *StreambufSeekoff(std.cd *self, std.cb *result, int offset, int way, int mode)
+	public static unsafe std.fpos *StreambufSeekoff(std.basic_streambuf *self, std.fpos *result, int offset, int way, int mode)
 	{
 		*((int *)result) = _BADOFF;
 		*((long *)((nint)result + 8)) = _Fpz;
@@ -603,7 +603,7 @@ internal partial class Module
 		return result;
 	}
 
-	public static unsafe std.cb *StreambufSeekpos(std.cd *self, std.cb *result, std.cb position, int mode)
+	public static unsafe std.fpos *StreambufSeekpos(std.basic_streambuf *self, std.fpos *result, std.fpos position, int mode)
 	{
 		*((int *)result) = _BADOFF;
 		*((long *)((nint)result + 8)) = _Fpz;
@@ -611,19 +611,19 @@ internal partial class Module
 		return result;
 	}
 
-	public static unsafe std.cd *StreambufSetbuf(std.cd *self, sbyte *buffer, int count) => self;
+	public static unsafe std.basic_streambuf *StreambufSetbuf(std.basic_streambuf *self, sbyte *buffer, int count) => self;
 
-	public static unsafe int StreambufSync(std.cd *self) => 0;
+	public static unsafe int StreambufSync(std.basic_streambuf *self) => 0;
 
-	public static unsafe void StreambufImbue(std.cd *self, std.locale *locale) {}
+	public static unsafe void StreambufImbue(std.basic_streambuf *self, std.locale *locale) {}
 
-	public static unsafe std.b *StringStreamStr(std.bf *self, std.b *result)
+	public static unsafe std.basic_string *StringStreamStr(std.basic_ostringstream *self, std.basic_string *result)
 	{
-		StringbufStr((std.ce *)((nint)self + 4), result);
+		StringbufStr((std.basic_stringbuf *)((nint)self + 4), result);
 		return result;
 	}
 
-	public static unsafe std.av *VectorConstruct(std.av *self)
+	public static unsafe std.vector *VectorConstruct(std.vector *self)
 	{
 		*((uint *)self + 1) = 0;
 		*((uint *)self + 2) = 0;
@@ -631,14 +631,14 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe void VectorTidy(std.av *self)
+	public static unsafe void VectorTidy(std.vector *self)
 	{
 		// The buffer is freed only if storage exists; each element's heap text is released before
 		// the block itself, and all pointers are then cleared so the vector stays usable and
 		// empty.
 		uint first = *((uint *)self + 1);
 		if (first != 0) {
-			DestroyRange((std.b *)first, (std.b *)*((uint *)self + 2), (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
+			DestroyRange((std.basic_string *)first, (std.basic_string *)*((uint *)self + 2), (std.allocator<std.basic_string> *)self, default(std._Nonscalar_ptr_iterator_tag));
 			delete((void *)first);
 		}
 		*((uint *)self + 1) = 0;
@@ -646,24 +646,24 @@ internal partial class Module
 		*((uint *)self + 3) = 0;
 	}
 
-	public static unsafe std.av.iterator *VectorBegin(std.av *self, std.av.iterator *result)
+	public static unsafe std.vector.iterator *VectorBegin(std.vector *self, std.vector.iterator *result)
 	{
-		*((std.b **)result) = (std.b *)*((uint *)self + 1);
+		*((std.basic_string **)result) = (std.basic_string *)*((uint *)self + 1);
 		return result;
 	}
 
-	public static unsafe std.av.iterator *VectorEnd(std.av *self, std.av.iterator *result)
+	public static unsafe std.vector.iterator *VectorEnd(std.vector *self, std.vector.iterator *result)
 	{
-		*((std.b **)result) = (std.b *)*((uint *)self + 2);
+		*((std.basic_string **)result) = (std.basic_string *)*((uint *)self + 2);
 		return result;
 	}
 
-	public static unsafe std.b *IteratorDereference(std.av.iterator *self) => *((std.b **)self);
+	public static unsafe std.basic_string *IteratorDereference(std.vector.iterator *self) => *((std.basic_string **)self);
 
-	public static unsafe bool ConstIteratorNotEqual(std.av.const_iterator *self, std.av.const_iterator *_Right)
+	public static unsafe bool ConstIteratorNotEqual(std.vector.const_iterator *self, std.vector.const_iterator *_Right)
 	{
 		int notEqual;
-		if (*((std.b **)self) == *((std.b **)_Right)) {
+		if (*((std.basic_string **)self) == *((std.basic_string **)_Right)) {
 			notEqual = 0;
 		} else {
 			notEqual = 1;
@@ -671,13 +671,13 @@ internal partial class Module
 		return notEqual != 0;
 	}
 
-	public static unsafe std.b *StringAssign(std.b *self, sbyte *_Ptr)
+	public static unsafe std.basic_string *StringAssign(std.basic_string *self, sbyte *_Ptr)
 	{
 		uint length = strlen(_Ptr);
 		return StringAssign(self, _Ptr, length);
 	}
 
-	public static unsafe bool StringInside(std.b *self, sbyte *_Ptr)
+	public static unsafe bool StringInside(std.basic_string *self, sbyte *_Ptr)
 	{
 		sbyte *buffer;
 		if (((uint)16) <= *((uint *)self + 6)) {
@@ -693,7 +693,7 @@ internal partial class Module
 		return true;
 	}
 
-	public static unsafe sbyte *StringMyPtr(std.b *self)
+	public static unsafe sbyte *StringMyPtr(std.basic_string *self)
 	{
 		nint buffer;
 		if (((uint)16) <= *((uint *)self + 6)) {
@@ -704,7 +704,7 @@ internal partial class Module
 		return (sbyte *)buffer;
 	}
 
-	public static unsafe sbyte *StringData(std.b *self)
+	public static unsafe sbyte *StringData(std.basic_string *self)
 	{
 		nint buffer;
 		if (((uint)16) <= *((uint *)self + 6)) {
@@ -715,22 +715,22 @@ internal partial class Module
 		return (sbyte *)buffer;
 	}
 
-	public static unsafe std.cg *StringValConstruct(std.cg *self, std.bx *_Al) => self;
+	public static unsafe std._String_val *StringValConstruct(std._String_val *self, std.allocator<sbyte> *_Al) => self;
 
-	public static unsafe std.bx *CharAllocatorConstruct(std.bx *self) => self;
+	public static unsafe std.allocator<sbyte> *CharAllocatorConstruct(std.allocator<sbyte> *self) => self;
 
-	public static unsafe std.bx *CharAllocatorConstruct(std.bx *self, std.bx *other) => self;
+	public static unsafe std.allocator<sbyte> *CharAllocatorConstruct(std.allocator<sbyte> *self, std.allocator<sbyte> *other) => self;
 
-	public static unsafe void CharAllocatorDeallocate(std.bx *self, sbyte *_Ptr, uint count) => delete(_Ptr);
+	public static unsafe void CharAllocatorDeallocate(std.allocator<sbyte> *self, sbyte *_Ptr, uint count) => delete(_Ptr);
 
-	public static unsafe sbyte *CharAllocatorAllocate(std.bx *self, uint _Count) => (sbyte *)@new(_Count);
+	public static unsafe sbyte *CharAllocatorAllocate(std.allocator<sbyte> *self, uint _Count) => (sbyte *)@new(_Count);
 
-	public static unsafe void IosClear(std.cc *self, int _State, bool _Except)
+	public static unsafe void IosClear(std.basic_ios *self, int _State, bool _Except)
 	{
 		int newState;
 		// Unlike set-state this replaces the state rather than combining bits, but the bad bit is
 		// still forced when no buffer is attached.
-		if (*((std.cd **)self + 10) == null) {
+		if (*((std.basic_streambuf **)self + 10) == null) {
 			newState = _State | 4;
 		} else {
 			newState = _State;
@@ -738,11 +738,11 @@ internal partial class Module
 		to((std.ios_base *)self, newState, _Except);
 	}
 
-	public static unsafe void StreambufLock(std.cd *self) => tp((std._Mutex *)((nint)self + 4));
+	public static unsafe void StreambufLock(std.basic_streambuf *self) => tp((std._Mutex *)((nint)self + 4));
 
-	public static unsafe uint VectorCapacity(std.av *self)
+	public static unsafe uint VectorCapacity(std.vector *self)
 	{
-		std.b *first = (std.b *)*((uint *)self + 1);
+		std.basic_string *first = (std.basic_string *)*((uint *)self + 1);
 		int count;
 		if (first == null) {
 			count = 0;
@@ -754,9 +754,9 @@ internal partial class Module
 		return (uint)count;
 	}
 
-	public static unsafe uint VectorSize(std.av *self)
+	public static unsafe uint VectorSize(std.vector *self)
 	{
-		std.b *first = (std.b *)*((uint *)self + 1);
+		std.basic_string *first = (std.basic_string *)*((uint *)self + 1);
 		int count;
 		if (first == null) {
 			count = 0;
@@ -768,7 +768,7 @@ internal partial class Module
 		return (uint)count;
 	}
 
-	public static unsafe bool VectorBuy(std.av *self, uint _Capacity)
+	public static unsafe bool VectorBuy(std.vector *self, uint _Capacity)
 	{
 		*((uint *)self + 1) = 0;
 		*((uint *)self + 2) = 0;
@@ -789,11 +789,11 @@ internal partial class Module
 		return true;
 	}
 
-	public static unsafe void VectorClear(std.av *self)
+	public static unsafe void VectorClear(std.vector *self)
 	{
 		uint first = *((uint *)self + 1);
 		if (first != 0) {
-			DestroyRange((std.b *)first, (std.b *)*((uint *)self + 2), (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
+			DestroyRange((std.basic_string *)first, (std.basic_string *)*((uint *)self + 2), (std.allocator<std.basic_string> *)self, default(std._Nonscalar_ptr_iterator_tag));
 			delete((void *)first);
 		}
 		*((uint *)self + 1) = 0;
@@ -801,37 +801,37 @@ internal partial class Module
 		*((uint *)self + 3) = 0;
 	}
 
-	public static unsafe std.b *VectorUninitializedFill(std.av *self, std.b *_Ptr, uint _Count, std.b *_Val)
+	public static unsafe std.basic_string *VectorUninitializedFill(std.vector *self, std.basic_string *_Ptr, uint _Count, std.basic_string *_Val)
 	{
-		UninitializedFill(_Ptr, _Count, _Val, (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
+		UninitializedFill(_Ptr, _Count, _Val, (std.allocator<std.basic_string> *)self, default(std._Nonscalar_ptr_iterator_tag));
 		// Returns the position just past the filled range: _Count strings of 28 bytes each, so
 		// filling 2 elements moves the pointer forward by 56 bytes.
-		return (std.b *)((int)(_Count * 28) + (nint)_Ptr);
+		return (std.basic_string *)((int)(_Count * 28) + (nint)_Ptr);
 	}
 
-	public static unsafe std.ch *VectorValConstruct(std.ch *self, std.cf *_Al) => self;
+	public static unsafe std._Vector_val *VectorValConstruct(std._Vector_val *self, std.allocator<std.basic_string> *_Al) => self;
 
-	public static unsafe std.cf *StringAllocatorConstruct(std.cf *self) => self;
+	public static unsafe std.allocator<std.basic_string> *StringAllocatorConstruct(std.allocator<std.basic_string> *self) => self;
 
-	public static unsafe std.av.iterator *IteratorConstruct(std.av.iterator *self, std.b *_Ptr)
+	public static unsafe std.vector.iterator *IteratorConstruct(std.vector.iterator *self, std.basic_string *_Ptr)
 	{
-		*((std.b **)self) = _Ptr;
+		*((std.basic_string **)self) = _Ptr;
 		return self;
 	}
 
-	public static unsafe std.av.iterator *IteratorIncrement(std.av.iterator *self)
+	public static unsafe std.vector.iterator *IteratorIncrement(std.vector.iterator *self)
 	{
-		*((std.b **)self) = (std.b *)((nint)(*((std.b **)self)) + 28);
+		*((std.basic_string **)self) = (std.basic_string *)((nint)(*((std.basic_string **)self)) + 28);
 		return self;
 	}
 
-	public static unsafe std.b *ConstIteratorDereference(std.av.const_iterator *self) => *((std.b **)self);
+	public static unsafe std.basic_string *ConstIteratorDereference(std.vector.const_iterator *self) => *((std.basic_string **)self);
 
-	public static unsafe bool ConstIteratorEqual(std.av.const_iterator *self, std.av.const_iterator *_Right) => *((std.b **)self) == *((std.b **)_Right);
+	public static unsafe bool ConstIteratorEqual(std.vector.const_iterator *self, std.vector.const_iterator *_Right) => *((std.basic_string **)self) == *((std.basic_string **)_Right);
 
-	public static unsafe bool SentryIsOk(std.h.sentry *self) => *((sbyte *)self + 4) != 0;
+	public static unsafe bool SentryIsOk(std.basic_ostream.sentry *self) => *((sbyte *)self + 4) != 0;
 
-	public static unsafe std.b *StringConstruct(std.b *self, sbyte *_Ptr, uint _Count)
+	public static unsafe std.basic_string *StringConstruct(std.basic_string *self, sbyte *_Ptr, uint _Count)
 	{
 		*((uint *)self + 6) = 15;
 		*((uint *)self + 5) = 0;
@@ -840,17 +840,17 @@ internal partial class Module
 		return self;
 	}
 
-	public static unsafe uint StringMaxSize(std.b *self) => 0xfffffffe;
+	public static unsafe uint StringMaxSize(std.basic_string *self) => 0xfffffffe;
 
-	public static unsafe std.h *IosTie(std.cc *self) => *((std.h **)self + 11);
+	public static unsafe std.basic_ostream *IosTie(std.basic_ios *self) => *((std.basic_ostream **)self + 11);
 
-	public static unsafe void IosInit(std.cc *self, std.cd *_Strbuf, bool _Isstd)
+	public static unsafe void IosInit(std.basic_ios *self, std.basic_streambuf *_Strbuf, bool _Isstd)
 	{
 		ud((std.ios_base *)self);
-		*((std.cd **)self + 10) = _Strbuf;
-		*((std.h **)self + 11) = null;
+		*((std.basic_streambuf **)self + 10) = _Strbuf;
+		*((std.basic_ostream **)self + 11) = null;
 		*((sbyte *)self + 48) = IosWiden(self, 32);
-		std.cd *buffer = *((std.cd **)self + 10);
+		std.basic_streambuf *buffer = *((std.basic_streambuf **)self + 10);
 		if (buffer == null) {
 			// A stream built without a buffer starts with the bad bit set and raises no exception
 			// at construction.
@@ -866,9 +866,9 @@ internal partial class Module
 		}
 	}
 
-	public static unsafe void StreambufUnlock(std.cd *self) => tq((std._Mutex *)((nint)self + 4));
+	public static unsafe void StreambufUnlock(std.basic_streambuf *self) => tq((std._Mutex *)((nint)self + 4));
 
-	public static unsafe int StringbufGetState(std.ce *self, int _Mode)
+	public static unsafe int StringbufGetState(std.basic_stringbuf *self, int _Mode)
 	{
 		int state = 0;
 		// Maps the open mode to a buffer state: no read mode (1) sets 4, no write mode (2) sets 2,
@@ -885,65 +885,65 @@ internal partial class Module
 		return state;
 	}
 
-	public static unsafe uint VectorMaxSize(std.av *self) => 153391689u;
+	public static unsafe uint VectorMaxSize(std.vector *self) => 153391689u;
 
-	public static unsafe void VectorDestroy(std.av *self, std.b *_First, std.b *_Last) => DestroyRange(_First, _Last, (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
+	public static unsafe void VectorDestroy(std.vector *self, std.basic_string *_First, std.basic_string *_Last) => DestroyRange(_First, _Last, (std.allocator<std.basic_string> *)self, default(std._Nonscalar_ptr_iterator_tag));
 
-	public static unsafe std.cf *StringAllocatorConstruct(std.cf *self, std.cf *other) => self;
+	public static unsafe std.allocator<std.basic_string> *StringAllocatorConstruct(std.allocator<std.basic_string> *self, std.allocator<std.basic_string> *other) => self;
 
-	public static unsafe void StringAllocatorDeallocate(std.cf *self, std.b *_Ptr, uint count) => delete(_Ptr);
+	public static unsafe void StringAllocatorDeallocate(std.allocator<std.basic_string> *self, std.basic_string *_Ptr, uint count) => delete(_Ptr);
 
-	public static unsafe std.b *StringAllocatorAllocate(std.cf *self, uint _Count) => (std.b *)@new(_Count * 28);
+	public static unsafe std.basic_string *StringAllocatorAllocate(std.allocator<std.basic_string> *self, uint _Count) => (std.basic_string *)@new(_Count * 28);
 
-	public static unsafe std.av.const_iterator *ConstIteratorConstruct(std.av.const_iterator *self, std.b *_Ptr)
+	public static unsafe std.vector.const_iterator *ConstIteratorConstruct(std.vector.const_iterator *self, std.basic_string *_Ptr)
 	{
-		*((std.b **)self) = _Ptr;
+		*((std.basic_string **)self) = _Ptr;
 		return self;
 	}
 
-	public static unsafe uint CharAllocatorMaxSize(std.bx *self) => uint.MaxValue;
+	public static unsafe uint CharAllocatorMaxSize(std.allocator<sbyte> *self) => uint.MaxValue;
 
-	public static unsafe uint StringAllocatorMaxSize(std.cf *self) => 153391689u;
+	public static unsafe uint StringAllocatorMaxSize(std.allocator<std.basic_string> *self) => 153391689u;
 
-	public static unsafe std.av.iterator *IteratorAdvance(std.av.iterator *self, int _Off)
+	public static unsafe std.vector.iterator *IteratorAdvance(std.vector.iterator *self, int _Off)
 	{
-		*((std.b **)self) = (std.b *)((nint)(*((std.b **)self)) + _Off * 28);
+		*((std.basic_string **)self) = (std.basic_string *)((nint)(*((std.basic_string **)self)) + _Off * 28);
 		return self;
 	}
 
-	public static unsafe int ConstIteratorDifference(std.av.const_iterator *self, std.av.const_iterator *_Right) => ((int)(*((std.b **)self)) - (int)(*((std.b **)_Right))) / 28;
+	public static unsafe int ConstIteratorDifference(std.vector.const_iterator *self, std.vector.const_iterator *_Right) => ((int)(*((std.basic_string **)self)) - (int)(*((std.basic_string **)_Right))) / 28;
 
 	public static unsafe sbyte *AllocateChars(uint _Count, sbyte *typeHint) => (sbyte *)@new(_Count);
 
-	public static unsafe void UninitializedFill(std.b *_First, uint _Count, std.b *_Val, std.cf *_Al) => UninitializedFill(_First, _Count, _Val, _Al, default(std._Nonscalar_ptr_iterator_tag));
+	public static unsafe void UninitializedFill(std.basic_string *_First, uint _Count, std.basic_string *_Val, std.allocator<std.basic_string> *_Al) => UninitializedFill(_First, _Count, _Val, _Al, default(std._Nonscalar_ptr_iterator_tag));
 
-	public static unsafe void DestroyRange(std.b *_First, std.b *_Last, std.cf *_Al) => DestroyRange(_First, _Last, _Al, default(std._Nonscalar_ptr_iterator_tag));
+	public static unsafe void DestroyRange(std.basic_string *_First, std.basic_string *_Last, std.allocator<std.basic_string> *_Al) => DestroyRange(_First, _Last, _Al, default(std._Nonscalar_ptr_iterator_tag));
 
-	public static unsafe std.b *VectorUninitializedCopy(std.av *self, std.b *_First, std.b *_Last, std.b *_Ptr) => UninitializedCopy(_First, _Last, _Ptr, (std.cf *)self, default(std._Nonscalar_ptr_iterator_tag));
+	public static unsafe std.basic_string *VectorUninitializedCopy(std.vector *self, std.basic_string *_First, std.basic_string *_Last, std.basic_string *_Ptr) => UninitializedCopy(_First, _Last, _Ptr, (std.allocator<std.basic_string> *)self, default(std._Nonscalar_ptr_iterator_tag));
 
-	public static unsafe void FillRange(std.b *_First, std.b *_Last, std.b *_Val)
+	public static unsafe void FillRange(std.basic_string *_First, std.basic_string *_Last, std.basic_string *_Val)
 	{
 		if (_First != _Last) {
 			do {
 				StringAssign(_First, _Val, 0, uint.MaxValue);
-				_First = (std.b *)((int)_First + 28);
+				_First = (std.basic_string *)((int)_First + 28);
 			} while (_First != _Last);
 		}
 	}
 
-	public static unsafe std.b *CopyBackward(std.b *_First, std.b *_Last, std.b *_Dest) => CopyBackward(_First, _Last, _Dest, default(std._Nonscalar_ptr_iterator_tag));
+	public static unsafe std.basic_string *CopyBackward(std.basic_string *_First, std.basic_string *_Last, std.basic_string *_Dest) => CopyBackward(_First, _Last, _Dest, default(std._Nonscalar_ptr_iterator_tag));
 
-	public static unsafe std.b *AllocateStrings(uint _Count, std.b *typeHint) => (std.b *)@new(_Count * 28);
+	public static unsafe std.basic_string *AllocateStrings(uint _Count, std.basic_string *typeHint) => (std.basic_string *)@new(_Count * 28);
 
-	public static unsafe std.b *StringOperatorAssign(std.b *self, std.b *_Right) => StringAssign(self, _Right, 0, uint.MaxValue);
+	public static unsafe std.basic_string *StringOperatorAssign(std.basic_string *self, std.basic_string *_Right) => StringAssign(self, _Right, 0, uint.MaxValue);
 
-	public static unsafe sbyte IosFill(std.cc *self) => *((sbyte *)self + 48);
+	public static unsafe sbyte IosFill(std.basic_ios *self) => *((sbyte *)self + 48);
 
-	public static unsafe std.b *StringAssign(std.b *self, std.b *_Right) => StringAssign(self, _Right, 0, uint.MaxValue);
+	public static unsafe std.basic_string *StringAssign(std.basic_string *self, std.basic_string *_Right) => StringAssign(self, _Right, 0, uint.MaxValue);
 
-	public static unsafe std._Nonscalar_ptr_iterator_tag PointerCategory(std.b **first, std.b **last) => default(std._Nonscalar_ptr_iterator_tag);
+	public static unsafe std._Nonscalar_ptr_iterator_tag PointerCategory(std.basic_string **first, std.basic_string **last) => default(std._Nonscalar_ptr_iterator_tag);
 
-	public static unsafe void DestroyRange(std.b *_First, std.b *_Last, std.cf *_Al, std._Nonscalar_ptr_iterator_tag category)
+	public static unsafe void DestroyRange(std.basic_string *_First, std.basic_string *_Last, std.allocator<std.basic_string> *_Al, std._Nonscalar_ptr_iterator_tag category)
 	{
 		if (_First != _Last) {
 			do {
@@ -953,31 +953,31 @@ internal partial class Module
 				*((uint *)_First + 6) = 15;
 				*((uint *)_First + 5) = 0;
 				*((sbyte *)_First + 4) = 0;
-				_First = (std.b *)((int)_First + 28);
+				_First = (std.basic_string *)((int)_First + 28);
 			} while (_First != _Last);
 		}
 	}
 
-	public static unsafe std.b *UninitializedCopy(std.b *_First, std.b *_Last, std.b *_Dest, std.cf *_Al) => UninitializedCopy(_First, _Last, _Dest, _Al, default(std._Nonscalar_ptr_iterator_tag));
+	public static unsafe std.basic_string *UninitializedCopy(std.basic_string *_First, std.basic_string *_Last, std.basic_string *_Dest, std.allocator<std.basic_string> *_Al) => UninitializedCopy(_First, _Last, _Dest, _Al, default(std._Nonscalar_ptr_iterator_tag));
 
-	public static unsafe std.b *CopyBackward(std.b *_First, std.b *_Last, std.b *_Dest, std._Nonscalar_ptr_iterator_tag category)
+	public static unsafe std.basic_string *CopyBackward(std.basic_string *_First, std.basic_string *_Last, std.basic_string *_Dest, std._Nonscalar_ptr_iterator_tag category)
 	{
 		if (_First != _Last) {
 			do {
 				// The copy walks from the end toward the front, so ranges that overlap with the
 				// destination above the source are copied before they are overwritten. The return
 				// value is the new start of the destination.
-				_Last = (std.b *)((int)_Last - 28);
-				_Dest = (std.b *)((int)_Dest - 28);
+				_Last = (std.basic_string *)((int)_Last - 28);
+				_Dest = (std.basic_string *)((int)_Dest - 28);
 				StringAssign(_Dest, _Last, 0, uint.MaxValue);
 			} while (_Last != _First);
 		}
 		return _Dest;
 	}
 
-	public static unsafe void StringAllocatorConstructElement(std.cf *self, std.b *_Ptr, std.b *_Val) => ConstructString(_Ptr, _Val);
+	public static unsafe void StringAllocatorConstructElement(std.allocator<std.basic_string> *self, std.basic_string *_Ptr, std.basic_string *_Val) => ConstructString(_Ptr, _Val);
 
-	public static unsafe void StringAllocatorDestroy(std.cf *self, std.b *_Ptr)
+	public static unsafe void StringAllocatorDestroy(std.allocator<std.basic_string> *self, std.basic_string *_Ptr)
 	{
 		if (((uint)16) <= *((uint *)_Ptr + 6)) {
 			delete(*((void **)((nint)_Ptr + 4)));
@@ -991,9 +991,9 @@ internal partial class Module
 	/// If filling the string throws, the finally block calls the placement delete, which does
 	/// nothing, so the caller-owned storage is never freed here.
 	/// </summary>
-	public static unsafe void ConstructString(std.b *_Ptr, std.b *_Val)
+	public static unsafe void ConstructString(std.basic_string *_Ptr, std.basic_string *_Val)
 	{
-		std.b *target = _Ptr;
+		std.basic_string *target = _Ptr;
 		bool constructed = false;
 		try {
 			if (_Ptr != null) {
@@ -1011,7 +1011,7 @@ internal partial class Module
 		}
 	}
 
-	public static unsafe void DestroyString(std.b *_Ptr)
+	public static unsafe void DestroyString(std.basic_string *_Ptr)
 	{
 		if (((uint)16) <= *((uint *)_Ptr + 6)) {
 			delete(*((void **)((nint)_Ptr + 4)));
@@ -1021,7 +1021,7 @@ internal partial class Module
 		*((sbyte *)_Ptr + 4) = 0;
 	}
 
-	public static unsafe void *StringDeletingDestructor(std.b *self, uint flags)
+	public static unsafe void *StringDeletingDestructor(std.basic_string *self, uint flags)
 	{
 		if (((uint)16) <= *((uint *)self + 6)) {
 			delete(*((void **)((nint)self + 4)));

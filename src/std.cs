@@ -3,72 +3,68 @@ using System.Runtime.InteropServices;
 namespace std
 {
 	[StructLayout(LayoutKind.Sequential, Size = 28)]
-	internal struct b
+	internal struct basic_string
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 16)]
-	internal struct av
+	internal struct vector
 	{
 		internal unsafe struct iterator
 		{
-			public b *_Ptr;
+			public basic_string *_Ptr;
 		}
 
 		internal unsafe struct const_iterator
 		{
-			public b *_Ptr;
+			public basic_string *_Ptr;
 		}
 	}
 
 	// The stream part, its stringbuf at +4 and its basic_ios at +76.
 	[StructLayout(LayoutKind.Sequential, Size = 172)]
-	internal struct bf
+	internal struct basic_ostringstream
 	{
 	}
 
-	internal struct bx
+	internal struct allocator<T>
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
-	internal struct cb
+	internal struct fpos
 	{
 	}
 
 	// The buffer and tie sit in pointer slots 10 and 11, which need 96 bytes in a 64-bit process.
 	[StructLayout(LayoutKind.Sequential, Size = 96)]
-	internal struct cc
+	internal struct basic_ios
 	{
 	}
 
-	internal struct cd
+	internal struct basic_streambuf
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 72)]
-	internal struct ce
+	internal struct basic_stringbuf
 	{
 	}
 
-	internal struct cf
+	internal struct _String_val
 	{
 	}
 
-	internal struct cg
-	{
-	}
-
-	internal struct ch
+	internal struct _Vector_val
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
-	internal struct e
+	internal struct ctype
 	{
 	}
 
-	internal struct h
+	internal struct basic_ostream
 	{
 		[StructLayout(LayoutKind.Sequential, Size = 8)]
 		internal struct sentry

@@ -12,7 +12,7 @@ public unsafe class CaseAndLocaleTests
 		Assert.Equal(2u, Module.CtypeGetCategory(&slot));
 		Assert.True(slot == made);
 
-		std.e *facet = (std.e *)made;
+		std.ctype *facet = (std.ctype *)made;
 		byte[] text = System.Text.Encoding.ASCII.GetBytes("Hello, World 42");
 		fixed (byte *first = text) {
 			Module.CtypeToUpper(facet, (sbyte *)first, (sbyte *)first + text.Length);

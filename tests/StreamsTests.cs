@@ -5,8 +5,8 @@ public unsafe class StreamsTests
 	[Fact]
 	public void StringStreamGivesItsTextBack()
 	{
-		std.bf stream;
-		std.b text, result;
+		std.basic_ostringstream stream;
+		std.basic_string text, result;
 		fixed (byte *alphaBeta = "alpha beta\0"u8) {
 			Module.StringConstruct(&text, (sbyte *)alphaBeta);
 		}
@@ -17,11 +17,11 @@ public unsafe class StreamsTests
 		Assert.Equal("alpha beta", new string(Module.StringCStr(&result)));
 		Module.StringTidy(&result);
 
-		std.cc *ios = (std.cc *)((nint)(&stream) + 76);
+		std.basic_ios *ios = (std.basic_ios *)((nint)(&stream) + 76);
 		Assert.True(Module.IosGood((std.ios_base *)ios));
 		Assert.Equal((sbyte)' ', Module.IosFill(ios));
-		std.cd *buffer = Module.IosRdbuf(ios);
-		Assert.True(buffer == (std.cd *)((nint)(&stream) + 4));
+		std.basic_streambuf *buffer = Module.IosRdbuf(ios);
+		Assert.True(buffer == (std.basic_streambuf *)((nint)(&stream) + 4));
 		for (int pass = 0; pass < 2; pass++) {
 			Module.StreambufLock(buffer);
 			Module.StreambufUnlock(buffer);
@@ -33,7 +33,7 @@ public unsafe class StreamsTests
 	[Fact]
 	public void StreamStateRules()
 	{
-		std.cc ios;
+		std.basic_ios ios;
 		Module.IosInit(&ios, null, false);
 		Assert.Equal(4, Module.IosRdState((std.ios_base *)&ios));
 		Assert.True(Module.IosFail((std.ios_base *)&ios));
@@ -50,7 +50,7 @@ public unsafe class StreamsTests
 		Assert.Equal(0, Module.StringbufGetState(null, 3));
 		Assert.Equal(12, Module.StringbufGetState(null, 2 | 8));
 
-		std.cb position;
+		std.fpos position;
 		Module.StreambufSeekoff(null, &position, 0, 0, 3);
 		Assert.Equal(-1, *(int *)&position);
 	}

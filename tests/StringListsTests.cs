@@ -4,24 +4,24 @@ using Xunit;
 
 public unsafe class StringListsTests
 {
-	static void Insert(std.av *vector, int index, uint count, string text)
+	static void Insert(std.vector *vector, int index, uint count, string text)
 	{
-		std.av.iterator where;
+		std.vector.iterator where;
 		Module.IteratorAdvance(Module.VectorBegin(vector, &where), index);
 		fixed (byte *bytes = System.Text.Encoding.ASCII.GetBytes(text + "\0")) {
-			std.b value;
+			std.basic_string value;
 			Module.StringConstruct(&value, (sbyte *)bytes);
 			Module.VectorInsert(vector, where, count, &value);
 			Module.StringTidy(&value);
 		}
 	}
 
-	static List<string> Elements(std.av *vector)
+	static List<string> Elements(std.vector *vector)
 	{
 		var elements = new List<string>();
-		std.av.iterator current, end;
+		std.vector.iterator current, end;
 		Module.VectorEnd(vector, &end);
-		for (Module.VectorBegin(vector, &current); Module.ConstIteratorNotEqual((std.av.const_iterator *)&current, (std.av.const_iterator *)&end); Module.IteratorIncrement(&current)) {
+		for (Module.VectorBegin(vector, &current); Module.ConstIteratorNotEqual((std.vector.const_iterator *)&current, (std.vector.const_iterator *)&end); Module.IteratorIncrement(&current)) {
 			elements.Add(new string(Module.StringCStr(Module.IteratorDereference(&current))));
 		}
 		return elements;
@@ -30,7 +30,7 @@ public unsafe class StringListsTests
 	[Fact]
 	public void InsertedStringsComeBackInOrder()
 	{
-		std.av vector;
+		std.vector vector;
 		Module.VectorConstruct(&vector);
 		Insert(&vector, 0, 1, "one");
 		Insert(&vector, 1, 1, "two");
@@ -43,7 +43,7 @@ public unsafe class StringListsTests
 	[Fact]
 	public void InsertionWithAndWithoutRoom()
 	{
-		std.av vector;
+		std.vector vector;
 		Module.VectorConstruct(&vector);
 		foreach (string text in new[] { "one", "two", "a string longer than fifteen" }) {
 			Insert(&vector, (int)Module.VectorSize(&vector), 1, text);
@@ -64,7 +64,7 @@ public unsafe class StringListsTests
 		Assert.Equal(0u, Module.VectorSize(&vector));
 		Assert.Equal(0u, Module.VectorCapacity(&vector));
 
-		std.av *cleared = &vector;
+		std.vector *cleared = &vector;
 		var error = Assert.Throws<SEHException>(() => Module.VectorBuy(cleared, Module.VectorMaxSize(cleared) + 1));
 		Assert.Equal("vector<T> too long", error.Message);
 	}

@@ -5,7 +5,7 @@ public unsafe class StringsTests
 	[Fact]
 	public void ShortTextStaysInsideLongTextGoesToStorage()
 	{
-		std.b text;
+		std.basic_string text;
 		fixed (byte *shortText = "short\0"u8) {
 			Module.StringConstruct(&text, (sbyte *)shortText);
 		}
@@ -24,7 +24,7 @@ public unsafe class StringsTests
 	[Fact]
 	public void FindReplaceAndAssignFromItsOwnText()
 	{
-		std.b text;
+		std.basic_string text;
 		fixed (byte *words = "alpha beta gamma\0"u8, beta = "beta\0"u8, delta = "delta\0"u8, b = "B\0"u8) {
 			Module.StringConstruct(&text, (sbyte *)words);
 			Assert.Equal(6u, Module.StringFind(&text, (sbyte *)beta, 0));
@@ -43,7 +43,7 @@ public unsafe class StringsTests
 	[Fact]
 	public void CopyKeepsItsTextAfterTheOriginalIsTidied()
 	{
-		std.b original, copy;
+		std.basic_string original, copy;
 		fixed (byte *longText = "a text longer than fifteen characters\0"u8) {
 			Module.StringConstruct(&original, (sbyte *)longText);
 		}
