@@ -148,19 +148,19 @@ internal partial class Module
 	public static unsafe void LocaleAddReference(int implementation)
 	{
 		std._Lockit lockit;
-		tl(&lockit, 0);
+		LockitConstruct(&lockit, 0);
 		*((int *)((nint)implementation + 4)) += 1;
-		tk(&lockit);
+		LockitDestroy(&lockit);
 	}
 
 	public static unsafe sbyte IosWiden(std.basic_ios *self, sbyte _Byte)
 	{
 		std._Lockit lockit;
-		tl(&lockit, 0);
+		LockitConstruct(&lockit, 0);
 		fixed (std.locale.facet **facet = &CtypeFacet) {
 			CtypeGetCategory(facet);
 		}
-		tk(&lockit);
+		LockitDestroy(&lockit);
 		return CtypeWiden((std.ctype *)CtypeFacet, _Byte);
 	}
 
@@ -169,7 +169,7 @@ internal partial class Module
 	public static unsafe std.basic_ostringstream *StringStreamConstruct(std.basic_ostringstream *self, std.basic_string *_Str, int _Mode)
 	{
 		std.basic_stringbuf *buffer = (std.basic_stringbuf *)((nint)self + 4);
-		tv((std._Mutex *)((nint)buffer + 4));
+		MutexConstruct((std._Mutex *)((nint)buffer + 4));
 		int state = StringbufGetState(buffer, _Mode);
 		uint count = StringSize(_Str);
 		uint storage = 0;
@@ -221,10 +221,10 @@ internal partial class Module
 			delete((void *)storage);
 		}
 		*((uint *)buffer + 9) = 0;
-		tt((std._Mutex *)((nint)buffer + 4));
+		MutexDestroy((std._Mutex *)((nint)buffer + 4));
 	}
 
-	public static unsafe void IosDestroy(std.basic_ios *self) => tn((std.ios_base *)self);
+	public static unsafe void IosDestroy(std.basic_ios *self) => IosBaseDestroy((std.ios_base *)self);
 
 	public static unsafe void VectorInsert(std.vector *self, std.vector.iterator _Where, uint _Count, std.basic_string *_Val)
 	{

@@ -18,23 +18,23 @@ internal partial class Module
 	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
 	public static extern _Ctypevec _Getctype();
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void tk(std._Lockit * _Lock);
+	[DllImport("MSVCP60.dll", EntryPoint="tk", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void LockitDestroy(std._Lockit * _Lock);
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std._Lockit * tl(std._Lockit * lockit, int _Kind);
+	[DllImport("MSVCP60.dll", EntryPoint="tl", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std._Lockit * LockitConstruct(std._Lockit * lockit, int _Kind);
 
 	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void delete(void * _Where);
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void tm(void * pointer);
+	[DllImport("MSVCP60.dll", EntryPoint="tm", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void DeleteArray(void * pointer);
 
 	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void free(void * _Ptr);
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void tn(std.ios_base * stream);
+	[DllImport("MSVCP60.dll", EntryPoint="tn", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void IosBaseDestroy(std.ios_base * stream);
 
 	[DllImport("MSVCR65.dll", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int fclose(_iobuf * file);
@@ -111,14 +111,14 @@ internal partial class Module
 	[DllImport("MSVCRT.dll", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
 	public static extern int isdigit(int _C);
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void to(std.ios_base * stream, int _Newstate, bool reraise);
+	[DllImport("MSVCP60.dll", EntryPoint="to", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void IosBaseClear(std.ios_base * stream, int _Newstate, bool reraise);
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void tp(std._Mutex * mutex);
+	[DllImport("MSVCP60.dll", EntryPoint="tp", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void MutexLock(std._Mutex * mutex);
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void tq(std._Mutex * mutex);
+	[DllImport("MSVCP60.dll", EntryPoint="tq", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void MutexUnlock(std._Mutex * mutex);
 
 	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void * @new(uint size);
@@ -138,8 +138,8 @@ internal partial class Module
 	[DllImport("MSVCRT.dll", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int atoi(sbyte * text);
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void tt(std._Mutex * mutex);
+	[DllImport("MSVCP60.dll", EntryPoint="tt", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void MutexDestroy(std._Mutex * mutex);
 
 	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void tu(std._String_base * _String);
@@ -162,11 +162,11 @@ internal partial class Module
 	[DllImport("MSVCR65.dll", CallingConvention=CallingConvention.Cdecl, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int __CxxExceptionFilter(void * _ExceptionPointer, void * _TypeInfo, int _CatchableCount, void * _CatchableTypeArray);
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.locale * mu(std.locale * locale);
+	[DllImport("MSVCP60.dll", EntryPoint="mu", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.locale * LocaleConstruct(std.locale * locale);
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std._Mutex * tv(std._Mutex * mutex);
+	[DllImport("MSVCP60.dll", EntryPoint="tv", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std._Mutex * MutexConstruct(std._Mutex * mutex);
 
 	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void tw(std.locale.facet * facet);
@@ -202,11 +202,11 @@ internal partial class Module
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern bool ub();
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void uc(std.ios_base * stream);
+	[DllImport("MSVCP60.dll", EntryPoint="uc", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void IosBaseAddStandard(std.ios_base * stream);
 
-	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void ud(std.ios_base * _Stream);
+	[DllImport("MSVCP60.dll", EntryPoint="ud", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void IosBaseInit(std.ios_base * _Stream);
 
 	[DllImport("MSVCP60.dll", CallingConvention=CallingConvention.ThisCall, PreserveSig=true, SetLastError=false), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe exception * ue(exception * target, exception * source);
@@ -368,7 +368,7 @@ internal partial class Module
 		if (0 < allocation) {
 			free((void *)*((uint *)self + 4));
 		} else if (allocation < 0) {
-			tm((void *)*((uint *)self + 4));
+			DeleteArray((void *)*((uint *)self + 4));
 		}
 	}
 
@@ -581,7 +581,7 @@ internal partial class Module
 			} else {
 				newState = combined;
 			}
-			to((std.ios_base *)self, newState, _Except);
+			IosBaseClear((std.ios_base *)self, newState, _Except);
 		}
 	}
 
@@ -735,10 +735,10 @@ internal partial class Module
 		} else {
 			newState = _State;
 		}
-		to((std.ios_base *)self, newState, _Except);
+		IosBaseClear((std.ios_base *)self, newState, _Except);
 	}
 
-	public static unsafe void StreambufLock(std.basic_streambuf *self) => tp((std._Mutex *)((nint)self + 4));
+	public static unsafe void StreambufLock(std.basic_streambuf *self) => MutexLock((std._Mutex *)((nint)self + 4));
 
 	public static unsafe uint VectorCapacity(std.vector *self)
 	{
@@ -846,7 +846,7 @@ internal partial class Module
 
 	public static unsafe void IosInit(std.basic_ios *self, std.basic_streambuf *_Strbuf, bool _Isstd)
 	{
-		ud((std.ios_base *)self);
+		IosBaseInit((std.ios_base *)self);
 		*((std.basic_streambuf **)self + 10) = _Strbuf;
 		*((std.basic_ostream **)self + 11) = null;
 		*((sbyte *)self + 48) = IosWiden(self, 32);
@@ -855,18 +855,18 @@ internal partial class Module
 			// A stream built without a buffer starts with the bad bit set and raises no exception
 			// at construction.
 			int newState = *((int *)self + 2) | 4 | 4;
-			to((std.ios_base *)self, newState, false);
+			IosBaseClear((std.ios_base *)self, newState, false);
 		}
 		// Standard streams go through the standard-stream initialisation; the others have the
 		// field at +4 cleared.
 		if (_Isstd) {
-			uc((std.ios_base *)self);
+			IosBaseAddStandard((std.ios_base *)self);
 		} else {
 			*((int *)self + 1) = 0;
 		}
 	}
 
-	public static unsafe void StreambufUnlock(std.basic_streambuf *self) => tq((std._Mutex *)((nint)self + 4));
+	public static unsafe void StreambufUnlock(std.basic_streambuf *self) => MutexUnlock((std._Mutex *)((nint)self + 4));
 
 	public static unsafe int StringbufGetState(std.basic_stringbuf *self, int _Mode)
 	{

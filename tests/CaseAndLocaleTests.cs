@@ -32,7 +32,7 @@ public unsafe class CaseAndLocaleTests
 	public void LocaleCopySharesItsImplementation()
 	{
 		std.locale original, copy;
-		Module.mu(&original);
+		Module.LocaleConstruct(&original);
 		int implementation = *(int *)&original;
 		int count = *(int *)((nint)implementation + 4);
 		Module.LocaleCopyConstruct(&copy, &original);
