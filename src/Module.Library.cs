@@ -26,7 +26,7 @@ internal partial class Module
 		}
 		if (*((uint *)self + 6) < _Count) {
 			sbyte *storage = AllocateChars(_Count + 1, null);
-			if (((uint)16) <= *((uint *)self + 6)) {
+			if (16u <= *((uint *)self + 6)) {
 				delete(*((void **)((nint)self + 4)));
 			}
 			// The whole pointer slot is written, so its 4- and 8-byte reads agree.

@@ -272,16 +272,16 @@ internal partial class Module
 
 	public static unsafe void CharTraitsAssign(sbyte *_Left, sbyte *_Right)
 	{
-		*((sbyte *)_Left) = *((sbyte *)_Right);
+		*_Left = *_Right;
 	}
 
-	public static unsafe int CharTraitsCompare(sbyte *_First1, sbyte *_First2, uint _Count) => memcmp((void *)_First1, (void *)_First2, _Count);
+	public static unsafe int CharTraitsCompare(sbyte *_First1, sbyte *_First2, uint _Count) => memcmp(_First1, _First2, _Count);
 
 	public static unsafe uint CharTraitsLength(sbyte *_First) => strlen(_First);
 
-	public static unsafe sbyte *CharTraitsFind(sbyte *_First, uint _Count, sbyte *_Ch) => (sbyte *)memchr((void *)_First, *_Ch, _Count);
+	public static unsafe sbyte *CharTraitsFind(sbyte *_First, uint _Count, sbyte *_Ch) => (sbyte *)memchr(_First, *_Ch, _Count);
 
-	public static unsafe sbyte *CharTraitsMove(sbyte *_First1, sbyte *_First2, uint _Count) => (sbyte *)memmove((void *)_First1, (void *)_First2, _Count);
+	public static unsafe sbyte *CharTraitsMove(sbyte *_First1, sbyte *_First2, uint _Count) => (sbyte *)memmove(_First1, _First2, _Count);
 
 	public static unsafe int CharTraitsToIntType(sbyte *_Ch) => *((byte *)_Ch);
 
@@ -295,11 +295,11 @@ internal partial class Module
 	{
 		// The logic_error message string starts 12 bytes into the object; the string's buffer
 		// pointer or inline text is at +4 and its capacity at +24 from there.
-		std.logic_error *message = (std.logic_error *)((nint)self + 12);
+		std.basic_string *message = (std.basic_string *)((nint)self + 12);
 		nint text;
 		// A capacity of 16 or more means the text lives in a heap buffer whose pointer is stored
 		// at +4; below 16 the characters are stored inline starting at +4.
-		if (((uint)16) <= *((uint *)((nint)message + 24))) {
+		if (16u <= *((uint *)((nint)message + 24))) {
 			text = *((int *)((nint)message + 4));
 		} else {
 			text = (nint)message + 4;
@@ -335,7 +335,7 @@ internal partial class Module
 	{
 		// The facet is created only when the slot exists and is still empty; an existing facet is
 		// kept. The value 2 is returned either way as the category.
-		if ((_Ppf != null) && (*((std.locale.facet **)_Ppf) == null)) {
+		if ((_Ppf != null) && (*_Ppf == null)) {
 			std.ctype *facet = (std.ctype *)@new(24u);
 			bool constructed = false;
 			std.ctype *created;
@@ -351,10 +351,10 @@ internal partial class Module
 				// If the facet constructor throws, the freshly allocated 24 bytes are freed here
 				// so a failed construction leaks nothing; on success ownership passes to the slot.
 				if (!constructed) {
-					delete((void *)facet);
+					delete(facet);
 				}
 			}
-			*((std.locale.facet **)_Ppf) = (std.locale.facet *)created;
+			*_Ppf = (std.locale.facet *)created;
 		}
 		return 2;
 	}
@@ -362,8 +362,7 @@ internal partial class Module
 	public static unsafe void CtypeTidy(std.ctype *self)
 	{
 		// The table at +16 is freed by the field at +20: a positive value frees it with free, a
-		// negative one with the other release routine, and zero means the table is not owned and
-		// is left alone.
+		// negative one with DeleteArray, and zero means the table is not owned and is left alone.
 		int allocation = *((int *)((nint)self + 20));
 		if (0 < allocation) {
 			free((void *)*((uint *)self + 4));
@@ -379,9 +378,9 @@ internal partial class Module
 		// Converts the characters in place over the half-open range and returns _Last; an empty
 		// range is left untouched.
 		if (_First != _Last) {
-			std.ctype *ctypeVec = (std.ctype *)((nint)self + 8);
+			_Ctypevec *ctypeVec = (_Ctypevec *)((nint)self + 8);
 			do {
-				*((sbyte *)_First) = (sbyte)_Tolower((byte)(*((sbyte *)_First)), (_Ctypevec *)ctypeVec);
+				*_First = (sbyte)_Tolower((byte)*_First, ctypeVec);
 				_First = _First + 1;
 			} while (_First != _Last);
 		}
@@ -393,9 +392,9 @@ internal partial class Module
 	public static unsafe sbyte *CtypeToUpper(std.ctype *self, sbyte *_First, sbyte *_Last)
 	{
 		if (_First != _Last) {
-			std.ctype *ctypeVec = (std.ctype *)((nint)self + 8);
+			_Ctypevec *ctypeVec = (_Ctypevec *)((nint)self + 8);
 			do {
-				*((sbyte *)_First) = (sbyte)_Toupper((byte)(*((sbyte *)_First)), (_Ctypevec *)ctypeVec);
+				*_First = (sbyte)_Toupper((byte)*_First, ctypeVec);
 				_First = _First + 1;
 			} while (_First != _Last);
 		}
@@ -412,15 +411,9 @@ internal partial class Module
 
 	public static unsafe bool IosFail(std.ios_base *self)
 	{
-		int failed;
 		// Mask 6 checks the fail bit (2) and the bad bit (4) together, so a stream that is only at
 		// end of file does not count as failed.
-		if ((*((int *)self + 2) & 6) == 0) {
-			failed = 0;
-		} else {
-			failed = 1;
-		}
-		return failed != 0;
+		return (*((int *)self + 2) & 6) != 0;
 	}
 
 	public static unsafe int IosFlags(std.ios_base *self) => *((int *)self + 4);
@@ -481,16 +474,16 @@ internal partial class Module
 	{
 		// A null or empty string counts as non-numeric (1); otherwise 1 is returned at the first
 		// non-digit, so a sign or space fails, and "0042" gives 0.
-		if ((text != null) && (*((sbyte *)text) != 0)) {
+		if ((text != null) && (*text != 0)) {
 			sbyte *current = text;
 			do {
 				// The character is widened through byte so that values above 127 are not passed to
 				// isdigit as negative numbers.
-				if (isdigit((byte)(*((sbyte *)current))) == 0) {
+				if (isdigit((byte)*current) == 0) {
 					return 1;
 				}
 				current = current + 1;
-			} while (*((sbyte *)current) != 0);
+			} while (*current != 0);
 			return 0;
 		}
 		return 1;
@@ -527,7 +520,7 @@ internal partial class Module
 	{
 		// Only a heap buffer, signalled by capacity 16 or more, is freed; the string is then reset
 		// to the empty inline state, capacity 15 and size 0, so a second tidy frees nothing.
-		if (((uint)16) <= *((uint *)self + 6)) {
+		if (16u <= *((uint *)self + 6)) {
 			delete(*((void **)((nint)self + 4)));
 		}
 		*((uint *)self + 6) = 15;
@@ -552,7 +545,7 @@ internal partial class Module
 		nint buffer;
 		// Same small-buffer rule as every string here: capacity below 16 keeps up to 15 characters
 		// plus the terminator inline, so a capacity of 15 means nothing is on the heap.
-		if (((uint)16) <= *((uint *)self + 6)) {
+		if (16u <= *((uint *)self + 6)) {
 			buffer = *((int *)self + 1);
 		} else {
 			buffer = (nint)self + 4;
@@ -660,16 +653,7 @@ internal partial class Module
 
 	public static unsafe std.basic_string *IteratorDereference(std.vector.iterator *self) => *((std.basic_string **)self);
 
-	public static unsafe bool ConstIteratorNotEqual(std.vector.const_iterator *self, std.vector.const_iterator *_Right)
-	{
-		int notEqual;
-		if (*((std.basic_string **)self) == *((std.basic_string **)_Right)) {
-			notEqual = 0;
-		} else {
-			notEqual = 1;
-		}
-		return notEqual != 0;
-	}
+	public static unsafe bool ConstIteratorNotEqual(std.vector.const_iterator *self, std.vector.const_iterator *_Right) => *((std.basic_string **)self) != *((std.basic_string **)_Right);
 
 	public static unsafe std.basic_string *StringAssign(std.basic_string *self, sbyte *_Ptr)
 	{
@@ -680,7 +664,7 @@ internal partial class Module
 	public static unsafe bool StringInside(std.basic_string *self, sbyte *_Ptr)
 	{
 		sbyte *buffer;
-		if (((uint)16) <= *((uint *)self + 6)) {
+		if (16u <= *((uint *)self + 6)) {
 			buffer = *((sbyte **)((nint)self + 4));
 		} else {
 			buffer = (sbyte *)self + 4;
@@ -696,7 +680,7 @@ internal partial class Module
 	public static unsafe sbyte *StringMyPtr(std.basic_string *self)
 	{
 		nint buffer;
-		if (((uint)16) <= *((uint *)self + 6)) {
+		if (16u <= *((uint *)self + 6)) {
 			buffer = *((int *)self + 1);
 		} else {
 			buffer = (nint)self + 4;
@@ -707,7 +691,7 @@ internal partial class Module
 	public static unsafe sbyte *StringData(std.basic_string *self)
 	{
 		nint buffer;
-		if (((uint)16) <= *((uint *)self + 6)) {
+		if (16u <= *((uint *)self + 6)) {
 			buffer = *((int *)self + 1);
 		} else {
 			buffer = (nint)self + 4;
@@ -749,7 +733,7 @@ internal partial class Module
 		} else {
 			// Elements are 28-byte strings, so the element count is the byte distance divided by
 			// 28; for example 84 bytes between first and end of storage gives a capacity of 3.
-			count = (int)(uint)((int)*((uint *)self + 3) - (int)first) / 28;
+			count = ((int)*((uint *)self + 3) - (int)first) / 28;
 		}
 		return (uint)count;
 	}
@@ -763,7 +747,7 @@ internal partial class Module
 		} else {
 			// Size uses the last-element pointer at +8 where capacity uses the end-of-storage
 			// pointer at +12; an empty vector with a null first pointer reports 0 in both.
-			count = (int)(uint)((int)*((uint *)self + 2) - (int)first) / 28;
+			count = ((int)*((uint *)self + 2) - (int)first) / 28;
 		}
 		return (uint)count;
 	}
@@ -850,11 +834,10 @@ internal partial class Module
 		*((std.basic_streambuf **)self + 10) = _Strbuf;
 		*((std.basic_ostream **)self + 11) = null;
 		*((sbyte *)self + 48) = IosWiden(self, 32);
-		std.basic_streambuf *buffer = *((std.basic_streambuf **)self + 10);
-		if (buffer == null) {
+		if (_Strbuf == null) {
 			// A stream built without a buffer starts with the bad bit set and raises no exception
 			// at construction.
-			int newState = *((int *)self + 2) | 4 | 4;
+			int newState = *((int *)self + 2) | 4;
 			IosBaseClear((std.ios_base *)self, newState, false);
 		}
 		// Standard streams go through the standard-stream initialisation; the others have the
@@ -947,7 +930,7 @@ internal partial class Module
 	{
 		if (_First != _Last) {
 			do {
-				if (((uint)16) <= *((uint *)_First + 6)) {
+				if (16u <= *((uint *)_First + 6)) {
 					delete(*((void **)((nint)_First + 4)));
 				}
 				*((uint *)_First + 6) = 15;
@@ -979,7 +962,7 @@ internal partial class Module
 
 	public static unsafe void StringAllocatorDestroy(std.allocator<std.basic_string> *self, std.basic_string *_Ptr)
 	{
-		if (((uint)16) <= *((uint *)_Ptr + 6)) {
+		if (16u <= *((uint *)_Ptr + 6)) {
 			delete(*((void **)((nint)_Ptr + 4)));
 		}
 		*((uint *)_Ptr + 6) = 15;
@@ -993,7 +976,6 @@ internal partial class Module
 	/// </summary>
 	public static unsafe void ConstructString(std.basic_string *_Ptr, std.basic_string *_Val)
 	{
-		std.basic_string *target = _Ptr;
 		bool constructed = false;
 		try {
 			if (_Ptr != null) {
@@ -1006,14 +988,14 @@ internal partial class Module
 		}
 		finally {
 			if (!constructed) {
-				delete((void *)target, (void *)_Ptr);
+				delete(_Ptr, _Ptr);
 			}
 		}
 	}
 
 	public static unsafe void DestroyString(std.basic_string *_Ptr)
 	{
-		if (((uint)16) <= *((uint *)_Ptr + 6)) {
+		if (16u <= *((uint *)_Ptr + 6)) {
 			delete(*((void **)((nint)_Ptr + 4)));
 		}
 		*((uint *)_Ptr + 6) = 15;
@@ -1023,7 +1005,7 @@ internal partial class Module
 
 	public static unsafe void *StringDeletingDestructor(std.basic_string *self, uint flags)
 	{
-		if (((uint)16) <= *((uint *)self + 6)) {
+		if (16u <= *((uint *)self + 6)) {
 			delete(*((void **)((nint)self + 4)));
 		}
 		*((uint *)self + 6) = 15;
@@ -1032,8 +1014,8 @@ internal partial class Module
 		// Bit 0 of the flags asks for the object's own storage to be freed as well; without it
 		// only the character buffer is released and the caller keeps ownership of the object.
 		if ((flags & 1) != 0) {
-			delete((void *)self);
+			delete(self);
 		}
-		return (void *)self;
+		return self;
 	}
 }
