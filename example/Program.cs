@@ -1,4 +1,4 @@
-// Runs each job of Module on the items given on the command line.
+// Puts the items given on the command line through each part of Module.
 using System;
 using System.Text;
 
